@@ -1,0 +1,9 @@
+namespace Alvario.Modules.DebugMode
+{
+    public enum DebugModeStatus
+    {
+        EnableVisible,
+        EnableHidden,
+        Disable,
+    }
+}
