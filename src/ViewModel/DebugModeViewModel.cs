@@ -25,6 +25,11 @@ namespace Alvario.Modules.DebugMode.ViewModel {
         private IDebugModeOperation _debugModeOperation;
         private bool _isInitialize = false;
         private readonly IUserSettings userSettings;
+        private string _uninstallTutorialName = "UninstallTutorial";
+        private string _cleanupUninstallTutorialName = "CleanupUninstallTutorial";
+        private string _extensionTutorialName = "ExtensionTutorial";
+        private string _privacyGuardTutorialName = "PrivacyGuardTutorial";
+        private string _autorunTutorialName = "AutorunTutorial";
 
         private string _gaCode;
 
