@@ -117,6 +117,25 @@ namespace Alvario.Modules.DebugMode.Tests
 			AssertMode(viewModel, DebugModeState.Normal, "", "CLOSE");
 		}
 
+		[Fact]
+		public void CancelRevertsEveryPendingEdit()
+		{
+			var viewModel = LoadViewModel();
+			viewModel.IsFakeClean = true;
+			viewModel.IsUseFakeMyComputerResults = true;
+			viewModel.FakeMyComputerResultsSize = 10;
+			viewModel.IsDetailedOutputOnMyComputerClean = true;
+			viewModel.TotalCleaned = 7;
+			Invoke(viewModel, "CancelebugModeSettings");
+
+			Assert.False(viewModel.IsFakeClean);
+			Assert.False(viewModel.IsUseFakeMyComputerResults);
+			Assert.Equal(0, viewModel.FakeMyComputerResultsSize);
+			Assert.False(viewModel.IsDetailedOutputOnMyComputerClean);
+			Assert.Equal(0, viewModel.TotalCleaned);
+			AssertMode(viewModel, DebugModeState.Normal, "", "CLOSE");
+		}
+
 		private class HideDebugModeOperation : IHideDebugModeOperation
 		{
 			public int ResetCount;

@@ -811,6 +811,10 @@ namespace Alvario.Modules.DebugMode.ViewModel {
             IsTestUpdate = _debugSettingsTemp.IsTestUpdate;
             IsFakeClean = _debugSettingsTemp.IsFakeClean;
             IsDebugRemoteConfiguration = _debugSettingsTemp.IsDebugRemoteConfiguration;
+            IsUseFakeMyComputerResults = _debugSettingsTemp.IsUseFakeMyComputerResults;
+            FakeMyComputerResultsSize = _debugSettingsTemp.FakeMyComputerResultsSize;
+            IsDetailedOutputOnMyComputerClean = _debugSettingsTemp.IsDetailedOutputOnMyComputerClean;
+            TotalCleaned = userSettings?.TotalCleaned ?? 0;
         }
 
         /// <summary>
