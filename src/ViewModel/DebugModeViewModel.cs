@@ -904,6 +904,7 @@ namespace Alvario.Modules.DebugMode.ViewModel {
 
             Process proc = new Process { StartInfo = { FileName = Path.GetDirectoryName(assemblyLocation) + @"/Alvario.ReminderWindow.exe", WorkingDirectory = Path.GetDirectoryName(assemblyLocation), Arguments = arg } };
             bool Running = proc.Start();
+            proc.Dispose();
         }
 
         private void RunSecureEraseDropAgent(string arg) {
@@ -911,6 +912,7 @@ namespace Alvario.Modules.DebugMode.ViewModel {
 
             Process proc = new Process { StartInfo = { FileName = Path.GetDirectoryName(assemblyLocation) + @"/Alvario.DNC.Windows.exe", WorkingDirectory = Path.GetDirectoryName(assemblyLocation), Arguments = arg } };
             bool Running = proc.Start();
+            proc.Dispose();
         }
 
         private void ShowDialogWindows(object obj) {
