@@ -10,25 +10,22 @@ namespace Alvario.Modules.DebugMode.View.Converters
 		{
 			try
 			{
-				long num = System.Convert.ToInt64(value);
+				long size = System.Convert.ToInt64(value);
 				// The thresholds are decimal but the divisors are binary. 1,500 gives 1.46, shown
 				// as "1.5" KB. 1,000,000 gives 0.95, shown as "1.0" MB.
-				if (num >= 1000000000)
+				if (size >= 1000000000)
 				{
-					uint num2 = 1073741824u;
-					return string.Format("{0:n1} {1}", (double)num / (double)num2, Resources.DebugMode_Gb);
+					return string.Format("{0:n1} {1}", (double)size / 1073741824, Resources.DebugMode_Gb);
 				}
-				if (num >= 1000000)
+				if (size >= 1000000)
 				{
-					uint num3 = 1048576u;
-					return string.Format("{0:n1} {1}", (double)num / (double)num3, Resources.DebugMode_Mb);
+					return string.Format("{0:n1} {1}", (double)size / 1048576, Resources.DebugMode_Mb);
 				}
-				if (num >= 1000)
+				if (size >= 1000)
 				{
-					uint num4 = 1024u;
-					return string.Format("{0:n1} {1}", (double)num / (double)num4, Resources.DebugMode_Kb);
+					return string.Format("{0:n1} {1}", (double)size / 1024, Resources.DebugMode_Kb);
 				}
-				return string.Format("{0} {1}", num, Resources.DebugMode_Bytes);
+				return string.Format("{0} {1}", size, Resources.DebugMode_Bytes);
 			}
 			catch
 			{
