@@ -277,7 +277,7 @@ namespace Alvario.Modules.DebugMode.ViewModel {
             set {
                 _isPrivacyGuardTutorial = value;
                 RaisePropertyChanged("IsPrivacyGuardTutorial");
-                var succeeded = RegistryHelper.SetDataValue(_privacyGuardTutorialName, value);
+                RegistryHelper.SetDataValue(_privacyGuardTutorialName, value);
             }
         }
 
@@ -903,7 +903,7 @@ namespace Alvario.Modules.DebugMode.ViewModel {
             var assemblyLocation = Assembly.GetExecutingAssembly().Location;
 
             Process proc = new Process { StartInfo = { FileName = Path.GetDirectoryName(assemblyLocation) + @"/Alvario.ReminderWindow.exe", WorkingDirectory = Path.GetDirectoryName(assemblyLocation), Arguments = arg } };
-            bool Running = proc.Start();
+            proc.Start();
             proc.Dispose();
         }
 
@@ -911,7 +911,7 @@ namespace Alvario.Modules.DebugMode.ViewModel {
             var assemblyLocation = Assembly.GetExecutingAssembly().Location;
 
             Process proc = new Process { StartInfo = { FileName = Path.GetDirectoryName(assemblyLocation) + @"/Alvario.DNC.Windows.exe", WorkingDirectory = Path.GetDirectoryName(assemblyLocation), Arguments = arg } };
-            bool Running = proc.Start();
+            proc.Start();
             proc.Dispose();
         }
 
@@ -1053,7 +1053,7 @@ namespace Alvario.Modules.DebugMode.ViewModel {
                     }
                 };
 
-                bool Running = proc.Start();
+                proc.Start();
 
                 // Shutdown comes after Start, so the new instance is already launching when this
                 // one exits.
