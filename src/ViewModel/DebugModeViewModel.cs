@@ -470,8 +470,8 @@ namespace Alvario.Modules.DebugMode.ViewModel {
         /// </summary>
         public void Show() {
             try {
-                var obt = _container.Resolve<IHideDebugModeOperation>();
-                if (obt != null) {
+                var hideDebugModeOperation = _container.Resolve<IHideDebugModeOperation>();
+                if (hideDebugModeOperation != null) {
                     IsShowHideDebugMode = true;
                 }
             }
@@ -854,10 +854,10 @@ namespace Alvario.Modules.DebugMode.ViewModel {
         /// </summary>
         private void ResetStoreValue(object obj) {
             try {
-                var obt = _container.Resolve<IHideDebugModeOperation>();
+                var hideDebugModeOperation = _container.Resolve<IHideDebugModeOperation>();
 
-                if (obt != null) {
-                    obt.ResetStoreValue();
+                if (hideDebugModeOperation != null) {
+                    hideDebugModeOperation.ResetStoreValue();
                 }
 
                 ModeState = DebugModeState.SaveChangeAndRestart;
