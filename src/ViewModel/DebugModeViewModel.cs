@@ -646,7 +646,7 @@ namespace Alvario.Modules.DebugMode.ViewModel {
             double scalingNumber = 1;
 
             double workPxHeight = 0;
-            double workMmHeight = 0;
+            double workPxWidth = 0;
 
             double defaultHeight = 720;
             double defaultWidth = 1080;
@@ -664,7 +664,7 @@ namespace Alvario.Modules.DebugMode.ViewModel {
                 workPxHeight = SystemParameters.WorkArea.Height;
 
                 workPxHeight = (workPxHeight / 100) * startPercentage;
-                workMmHeight = (workPxHeight / 3) * 4;
+                workPxWidth = (workPxHeight / 3) * 4;
 
                 // This is decremented before the checks, so after the loop it is one below the
                 // percentage actually used. It is not read afterwards.
@@ -674,18 +674,18 @@ namespace Alvario.Modules.DebugMode.ViewModel {
                     continue;
                 }
 
-                if (workMmHeight > SystemParameters.WorkArea.Width) {
+                if (workPxWidth > SystemParameters.WorkArea.Width) {
                     continue;
                 }
 
                 break;
             }
 
-            // Both lines reduce to workPxHeight / 720 and workMmHeight / 1080, which is the fitted
+            // Both lines reduce to workPxHeight / 720 and workPxWidth / 1080, which is the fitted
             // area as a fraction of the default size. Example: a 1000 wide by 700 high work area
             // gives 665 x 886.67 at 95%, so 665 / 720 = 0.924 and 886.67 / 1080 = 0.821.
             bufferHeight = scalingNumber - ((defaultHeight - workPxHeight) / (defaultHeight / 100) / 100);
-            bufferWidth = scalingNumber - ((defaultWidth - workMmHeight) / (defaultWidth / 100) / 100);
+            bufferWidth = scalingNumber - ((defaultWidth - workPxWidth) / (defaultWidth / 100) / 100);
 
             // The smaller ratio is taken so that both dimensions fit. In the example above the
             // result is 0.821.
